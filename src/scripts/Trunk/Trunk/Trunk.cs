@@ -1,0 +1,265 @@
+using System.Collections.Generic;
+using GTA;
+using GTA.Native;
+namespace TrunkCS
+{
+    public class Trunk : GTA.Script
+    {
+        GTA.Vehicle vped2;
+        Blip Blip2;
+        int w1;
+        int w2;
+        int w3;
+        int w4;
+        int w5;
+        int w6;
+        int w7;
+        int w8;
+        int w9;
+        int w10;
+        int w11;
+        PedComponent a;
+        public Trunk() 
+        {
+            Wait(250);
+            while (true)
+            {
+                if (Player.Character.Weapons.AnyShotgun.isPresent == true || Player.Character.Weapons.AnySMG.isPresent == true || Player.Character.Weapons.AnySniperRifle.isPresent == true || Player.Character.Weapons.AnyHeavyWeapon.isPresent == true || Player.Character.Weapons.AnyAssaultRifle.isPresent == true)
+                {
+                    Player.NeverGetsTired = false;
+                    Player.Skin.Component.Bags.ModelIndex = 1;
+                    Player.SetComponentVisibility(PedComponent.Bags, true);
+                }
+                do
+                {
+                    Wait(250);
+                    if (Exists(Player.Character.CurrentVehicle))
+                    {
+                        vped2 = Player.Character.CurrentVehicle;
+                        if (vped2.isRequiredForMission == true) { }
+                    }
+                    if (w1 > 0 || w2 > 0 || w3 > 0 || w4 > 0 || w5 > 0 || w6 > 0 || w7 > 0 || w8 > 0 || w9 > 0 || w10 > 0 || w11 > 0)
+                    {
+                        Blip2 = vped2.AttachBlip();
+                        Blip2.Icon = BlipIcon.Building_Garage;
+                        Blip2.Color = BlipColor.Green;
+                        Blip2.Scale = 0.80F;
+                    }
+                }
+                while (Exists(vped2) == false);
+                do
+                {
+                    Wait(250);
+                    if (Player.Character.Weapons.AnyShotgun.isPresent == true || Player.Character.Weapons.AnySMG.isPresent == true || Player.Character.Weapons.AnySniperRifle.isPresent == true || Player.Character.Weapons.AnyHeavyWeapon.isPresent == true || Player.Character.Weapons.AnyAssaultRifle.isPresent == true)
+                    {
+                        Player.NeverGetsTired = false;
+                        Player.Skin.Component.Bags.ModelIndex = 1;
+                        Player.SetComponentVisibility(PedComponent.Bags, true);
+                    }
+                }
+                while (Player.Character.isInVehicle(vped2) == false);
+                while (true)
+                {
+                    Wait(250);
+                    if (Game.isGameKeyPressed(GameKey.EnterVehicle) && Game.isGameKeyPressed(GameKey.Horn))
+                    {
+                        if (vped2.Door(VehicleDoor.Trunk).isOpen == false)
+                        {
+                            vped2.Door(VehicleDoor.Trunk).Open();
+                            GTA.Vector3 Position;
+                            do
+                            {
+                                Wait(250);
+                                if (Game.isGameKeyPressed(GameKey.LookBehind) && Player.Character.isInVehicle(vped2) == false) 
+                                {
+                                    if (Player.Character.Weapons.AnyShotgun.isPresent == true || Player.Character.Weapons.AnySMG.isPresent == true || Player.Character.Weapons.AnySniperRifle.isPresent == true || Player.Character.Weapons.AnyHeavyWeapon.isPresent == true || Player.Character.Weapons.AnyAssaultRifle.isPresent == true)
+                                    {
+                                        if (vped2.Door(VehicleDoor.Trunk).isOpen == true)
+                                        {
+                                            if (Exists(Player.Character.Weapons.AssaultRifle_AK47))
+                                            {
+                                                w1 = Player.Character.Weapons.AssaultRifle_AK47.Ammo;
+                                            }
+                                            if (Exists(Player.Character.Weapons.AssaultRifle_M4))
+                                            {
+                                                w2 = Player.Character.Weapons.AssaultRifle_M4.Ammo;
+                                            }
+                                            if (Exists(Player.Character.Weapons.BarettaShotgun))
+                                            {
+                                                w3 = Player.Character.Weapons.BarettaShotgun.Ammo;
+                                            }
+                                            if (Exists(Player.Character.Weapons.BasicShotgun))
+                                            {
+                                                w4 = Player.Character.Weapons.BasicShotgun.Ammo;
+                                            }
+                                            if (Exists(Player.Character.Weapons.BasicSniperRifle))
+                                            {
+                                                w5 = Player.Character.Weapons.BasicSniperRifle.Ammo;
+                                            }
+                                            if (Exists(Player.Character.Weapons.Grenades))
+                                            {
+                                                w6 = Player.Character.Weapons.Grenades.Ammo;
+                                            }
+                                            if (Exists(Player.Character.Weapons.MolotovCocktails))
+                                            {
+                                                w7 = Player.Character.Weapons.MolotovCocktails.Ammo;
+                                            }
+                                            if (Exists(Player.Character.Weapons.MP5))
+                                            {
+                                                w8 = Player.Character.Weapons.MP5.Ammo;
+                                            }
+                                            if (Exists(Player.Character.Weapons.RocketLauncher))
+                                            {
+                                                w9 = Player.Character.Weapons.RocketLauncher.Ammo;
+                                            }
+                                            if (Exists(Player.Character.Weapons.SniperRifle_M40A1))
+                                            {
+                                                w10 = Player.Character.Weapons.SniperRifle_M40A1.Ammo;
+                                            }
+                                            if (Exists(Player.Character.Weapons.Uzi))
+                                            {
+                                                w11 = Player.Character.Weapons.Uzi.Ammo;
+                                            }
+                                            Player.Character.Weapons.AnyAssaultRifle.Remove();
+                                            Player.Character.Weapons.AnyHeavyWeapon.Remove();
+                                            Player.Character.Weapons.AnyShotgun.Remove();
+                                            Player.Character.Weapons.AnySMG.Remove();
+                                            Player.Character.Weapons.AnySniperRifle.Remove();
+                                            Blip2 = vped2.AttachBlip();
+                                            Blip2.Icon = BlipIcon.Building_Garage;
+                                            Blip2.Color = BlipColor.Green;
+                                            Blip2.Scale = 0.80F;
+                                            Player.NeverGetsTired = true;
+                                            Player.SetComponentVisibility(PedComponent.Bags, false);
+                                        }
+                                    }
+                                }
+                                if (Game.isGameKeyPressed(GameKey.Execute) && Exists(Player.Character.Skin.Component.Bags))
+                                {
+                                    if (w1 > 0)
+                                    {
+                                        Player.Character.Weapons.AssaultRifle_AK47.Ammo = w1;
+                                    }
+                                    if (w2 > 0)
+                                    {
+                                        Player.Character.Weapons.AssaultRifle_M4.Ammo = w2;
+                                    }
+                                    if (w3 > 0)
+                                    {
+                                        Player.Character.Weapons.BarettaShotgun.Ammo = w3;
+                                    }
+                                    if (w4 > 0)
+                                    {
+                                        Player.Character.Weapons.BasicShotgun.Ammo = w4;
+                                    }
+                                    if (w5 > 0)
+                                    {
+                                        Player.Character.Weapons.BasicSniperRifle.Ammo = w5;
+                                    }
+                                    if (w6 > 0)
+                                    {
+                                        Player.Character.Weapons.Grenades.Ammo = w6;
+                                    }
+                                    if (w7 > 0)
+                                    {
+                                        Player.Character.Weapons.MolotovCocktails.Ammo = w7;
+                                    }
+                                    if (w8 > 0)
+                                    {
+                                        Player.Character.Weapons.MP5.Ammo = w8;
+                                    }
+                                    if (w9 > 0)
+                                    {
+                                        Player.Character.Weapons.RocketLauncher.Ammo = w9;
+                                    }
+                                    if (w10 > 0)
+                                    {
+                                        Player.Character.Weapons.SniperRifle_M40A1.Ammo = w10;
+                                    }
+                                    if (w11 > 0)
+                                    {
+                                        Player.Character.Weapons.Uzi.Ammo = w11;
+                                    }
+                                    w1 = 0;
+                                    w2 = 0;
+                                    w3 = 0;
+                                    w4 = 0;
+                                    w5 = 0;
+                                    w6 = 0;
+                                    w7 = 0;
+                                    w8 = 0;
+                                    w9 = 0;
+                                    w10 = 0;
+                                    w11 = 0;
+                                    if (Exists(Blip2))
+                                    {
+                                        Blip2.Delete();
+                                    }
+                                    Player.NeverGetsTired = false;
+                                    Player.SetComponentVisibility(PedComponent.Bags, true);
+                                }
+                                if (Game.isGameKeyPressed(GameKey.Driveby) && Player.Character.isInVehicle(vped2) == false)
+                                {
+                                    vped2.Door(VehicleDoor.Trunk).Close();
+                                }
+                                if (vped2.Door(VehicleDoor.Trunk).isOpen == true)
+                                {
+                                    Position = Player.Character.Position;
+                                }
+                                else 
+                                {
+                                    break;
+                                }
+                            }
+                            while (Position.DistanceTo(vped2.Position) < 5F);
+                            vped2.Door(VehicleDoor.Trunk).Close();
+                        }
+                    }
+                    if (vped2.Exists() == false || vped2.isOnFire == true || vped2.isDriveable == false)
+                    {
+                        if (w1 > 0 || w2 > 0 || w3 > 0 || w4 > 0 || w5 > 0 || w6 > 0 || w7 > 0 || w8 > 0 || w9 > 0 || w10 > 0 || w11 > 0)
+                        {
+                            w1 = 0;
+                            w2 = 0;
+                            w3 = 0;
+                            w4 = 0;
+                            w5 = 0;
+                            w6 = 0;
+                            w7 = 0;
+                            w8 = 0;
+                            w9 = 0;
+                            w10 = 0;
+                            w11 = 0;
+                            Blip2.Delete();
+                        }
+                    }
+                    if (!(Player.Character.Position.DistanceTo(vped2.Position) < 5F))
+                    {
+                        if (Exists(vped2))
+                        {
+                            do
+                            {
+                                Wait(250);
+                                if (Player.Character.Weapons.AnyShotgun.isPresent == true || Player.Character.Weapons.AnySMG.isPresent == true || Player.Character.Weapons.AnySniperRifle.isPresent == true || Player.Character.Weapons.AnyHeavyWeapon.isPresent == true || Player.Character.Weapons.AnyAssaultRifle.isPresent == true)
+                                {
+                                    Player.NeverGetsTired = false;
+                                    Player.Skin.Component.Bags.ModelIndex = 1;
+                                    Player.SetComponentVisibility(PedComponent.Bags, true);
+                                }
+                            }
+                            while (Player.Character.isInVehicle() == false);
+                        }
+                        if (Player.Character.CurrentVehicle != vped2)
+                        {
+                            break;
+                        }
+                    }
+                }
+                if(Exists(Blip2))
+                {
+                    Blip2.Delete();
+                }
+            }
+        }
+    }
+}
