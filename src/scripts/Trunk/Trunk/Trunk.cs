@@ -5,8 +5,8 @@ namespace TrunkCS
 {
     public class Trunk : GTA.Script
     {
-        GTA.Vehicle vped2;
-        Blip Blip2;
+        GTA.Vehicle trunkVehicle;
+        Blip trunkBlip;
         int w1;
         int w2;
         int w3;
@@ -35,18 +35,18 @@ namespace TrunkCS
                     Wait(250);
                     if (Exists(Player.Character.CurrentVehicle))
                     {
-                        vped2 = Player.Character.CurrentVehicle;
-                        if (vped2.isRequiredForMission == true) { }
+                        trunkVehicle = Player.Character.CurrentVehicle;
+                        if (trunkVehicle.isRequiredForMission == true) { }
                     }
                     if (w1 > 0 || w2 > 0 || w3 > 0 || w4 > 0 || w5 > 0 || w6 > 0 || w7 > 0 || w8 > 0 || w9 > 0 || w10 > 0 || w11 > 0)
                     {
-                        Blip2 = vped2.AttachBlip();
-                        Blip2.Icon = BlipIcon.Building_Garage;
-                        Blip2.Color = BlipColor.Green;
-                        Blip2.Scale = 0.80F;
+                        trunkBlip = trunkVehicle.AttachBlip();
+                        trunkBlip.Icon = BlipIcon.Building_Garage;
+                        trunkBlip.Color = BlipColor.Green;
+                        trunkBlip.Scale = 0.80F;
                     }
                 }
-                while (Exists(vped2) == false);
+                while (Exists(trunkVehicle) == false);
                 do
                 {
                     Wait(250);
@@ -57,24 +57,24 @@ namespace TrunkCS
                         Player.SetComponentVisibility(PedComponent.Bags, true);
                     }
                 }
-                while (Player.Character.isInVehicle(vped2) == false);
+                while (Player.Character.isInVehicle(trunkVehicle) == false);
                 while (true)
                 {
                     Wait(250);
                     if (Game.isGameKeyPressed(GameKey.EnterVehicle) && Game.isGameKeyPressed(GameKey.Horn))
                     {
-                        if (vped2.Door(VehicleDoor.Trunk).isOpen == false)
+                        if (trunkVehicle.Door(VehicleDoor.Trunk).isOpen == false)
                         {
-                            vped2.Door(VehicleDoor.Trunk).Open();
+                            trunkVehicle.Door(VehicleDoor.Trunk).Open();
                             GTA.Vector3 Position;
                             do
                             {
                                 Wait(250);
-                                if (Game.isGameKeyPressed(GameKey.LookBehind) && Player.Character.isInVehicle(vped2) == false) 
+                                if (Game.isGameKeyPressed(GameKey.LookBehind) && Player.Character.isInVehicle(trunkVehicle) == false) 
                                 {
                                     if (Player.Character.Weapons.AnyShotgun.isPresent == true || Player.Character.Weapons.AnySMG.isPresent == true || Player.Character.Weapons.AnySniperRifle.isPresent == true || Player.Character.Weapons.AnyHeavyWeapon.isPresent == true || Player.Character.Weapons.AnyAssaultRifle.isPresent == true)
                                     {
-                                        if (vped2.Door(VehicleDoor.Trunk).isOpen == true)
+                                        if (trunkVehicle.Door(VehicleDoor.Trunk).isOpen == true)
                                         {
                                             if (Exists(Player.Character.Weapons.AssaultRifle_AK47))
                                             {
@@ -125,10 +125,10 @@ namespace TrunkCS
                                             Player.Character.Weapons.AnyShotgun.Remove();
                                             Player.Character.Weapons.AnySMG.Remove();
                                             Player.Character.Weapons.AnySniperRifle.Remove();
-                                            Blip2 = vped2.AttachBlip();
-                                            Blip2.Icon = BlipIcon.Building_Garage;
-                                            Blip2.Color = BlipColor.Green;
-                                            Blip2.Scale = 0.80F;
+                                            trunkBlip = trunkVehicle.AttachBlip();
+                                            trunkBlip.Icon = BlipIcon.Building_Garage;
+                                            trunkBlip.Color = BlipColor.Green;
+                                            trunkBlip.Scale = 0.80F;
                                             Player.NeverGetsTired = true;
                                             Player.SetComponentVisibility(PedComponent.Bags, false);
                                         }
@@ -191,18 +191,18 @@ namespace TrunkCS
                                     w9 = 0;
                                     w10 = 0;
                                     w11 = 0;
-                                    if (Exists(Blip2))
+                                    if (Exists(trunkBlip))
                                     {
-                                        Blip2.Delete();
+                                        trunkBlip.Delete();
                                     }
                                     Player.NeverGetsTired = false;
                                     Player.SetComponentVisibility(PedComponent.Bags, true);
                                 }
-                                if (Game.isGameKeyPressed(GameKey.Driveby) && Player.Character.isInVehicle(vped2) == false)
+                                if (Game.isGameKeyPressed(GameKey.Driveby) && Player.Character.isInVehicle(trunkVehicle) == false)
                                 {
-                                    vped2.Door(VehicleDoor.Trunk).Close();
+                                    trunkVehicle.Door(VehicleDoor.Trunk).Close();
                                 }
-                                if (vped2.Door(VehicleDoor.Trunk).isOpen == true)
+                                if (trunkVehicle.Door(VehicleDoor.Trunk).isOpen == true)
                                 {
                                     Position = Player.Character.Position;
                                 }
@@ -211,11 +211,11 @@ namespace TrunkCS
                                     break;
                                 }
                             }
-                            while (Position.DistanceTo(vped2.Position) < 5F);
-                            vped2.Door(VehicleDoor.Trunk).Close();
+                            while (Position.DistanceTo(trunkVehicle.Position) < 5F);
+                            trunkVehicle.Door(VehicleDoor.Trunk).Close();
                         }
                     }
-                    if (vped2.Exists() == false || vped2.isOnFire == true || vped2.isDriveable == false)
+                    if (trunkVehicle.Exists() == false || trunkVehicle.isOnFire == true || trunkVehicle.isDriveable == false)
                     {
                         if (w1 > 0 || w2 > 0 || w3 > 0 || w4 > 0 || w5 > 0 || w6 > 0 || w7 > 0 || w8 > 0 || w9 > 0 || w10 > 0 || w11 > 0)
                         {
@@ -230,12 +230,12 @@ namespace TrunkCS
                             w9 = 0;
                             w10 = 0;
                             w11 = 0;
-                            Blip2.Delete();
+                            trunkBlip.Delete();
                         }
                     }
-                    if (!(Player.Character.Position.DistanceTo(vped2.Position) < 5F))
+                    if (!(Player.Character.Position.DistanceTo(trunkVehicle.Position) < 5F))
                     {
-                        if (Exists(vped2))
+                        if (Exists(trunkVehicle))
                         {
                             do
                             {
@@ -249,15 +249,15 @@ namespace TrunkCS
                             }
                             while (Player.Character.isInVehicle() == false);
                         }
-                        if (Player.Character.CurrentVehicle != vped2)
+                        if (Player.Character.CurrentVehicle != trunkVehicle)
                         {
                             break;
                         }
                     }
                 }
-                if(Exists(Blip2))
+                if(Exists(trunkBlip))
                 {
-                    Blip2.Delete();
+                    trunkBlip.Delete();
                 }
             }
         }
