@@ -7,17 +7,17 @@ namespace TrunkCS
     {
         GTA.Vehicle trunkVehicle;
         Blip trunkBlip;
-        int w1;
-        int w2;
-        int w3;
-        int w4;
-        int w5;
-        int w6;
-        int w7;
-        int w8;
-        int w9;
-        int w10;
-        int w11;
+        int ak47Ammo;
+        int m4Ammo;
+        int barettaShotgunAmmo;
+        int basicShotgunAmmo;
+        int basicSniperRifleAmmo;
+        int grenadesAmmo;
+        int molotovCocktailsAmmo;
+        int mp5Ammo;
+        int rocketLauncherAmmo;
+        int m40a1Ammo;
+        int uziAmmo;
         PedComponent a;
         public Trunk() 
         {
@@ -38,7 +38,7 @@ namespace TrunkCS
                         trunkVehicle = Player.Character.CurrentVehicle;
                         if (trunkVehicle.isRequiredForMission == true) { }
                     }
-                    if (w1 > 0 || w2 > 0 || w3 > 0 || w4 > 0 || w5 > 0 || w6 > 0 || w7 > 0 || w8 > 0 || w9 > 0 || w10 > 0 || w11 > 0)
+                    if (ak47Ammo > 0 || m4Ammo > 0 || barettaShotgunAmmo > 0 || basicShotgunAmmo > 0 || basicSniperRifleAmmo > 0 || grenadesAmmo > 0 || molotovCocktailsAmmo > 0 || mp5Ammo > 0 || rocketLauncherAmmo > 0 || m40a1Ammo > 0 || uziAmmo > 0)
                     {
                         trunkBlip = trunkVehicle.AttachBlip();
                         trunkBlip.Icon = BlipIcon.Building_Garage;
@@ -78,47 +78,47 @@ namespace TrunkCS
                                         {
                                             if (Exists(Player.Character.Weapons.AssaultRifle_AK47))
                                             {
-                                                w1 = Player.Character.Weapons.AssaultRifle_AK47.Ammo;
+                                                ak47Ammo = Player.Character.Weapons.AssaultRifle_AK47.Ammo;
                                             }
                                             if (Exists(Player.Character.Weapons.AssaultRifle_M4))
                                             {
-                                                w2 = Player.Character.Weapons.AssaultRifle_M4.Ammo;
+                                                m4Ammo = Player.Character.Weapons.AssaultRifle_M4.Ammo;
                                             }
                                             if (Exists(Player.Character.Weapons.BarettaShotgun))
                                             {
-                                                w3 = Player.Character.Weapons.BarettaShotgun.Ammo;
+                                                barettaShotgunAmmo = Player.Character.Weapons.BarettaShotgun.Ammo;
                                             }
                                             if (Exists(Player.Character.Weapons.BasicShotgun))
                                             {
-                                                w4 = Player.Character.Weapons.BasicShotgun.Ammo;
+                                                basicShotgunAmmo = Player.Character.Weapons.BasicShotgun.Ammo;
                                             }
                                             if (Exists(Player.Character.Weapons.BasicSniperRifle))
                                             {
-                                                w5 = Player.Character.Weapons.BasicSniperRifle.Ammo;
+                                                basicSniperRifleAmmo = Player.Character.Weapons.BasicSniperRifle.Ammo;
                                             }
                                             if (Exists(Player.Character.Weapons.Grenades))
                                             {
-                                                w6 = Player.Character.Weapons.Grenades.Ammo;
+                                                grenadesAmmo = Player.Character.Weapons.Grenades.Ammo;
                                             }
                                             if (Exists(Player.Character.Weapons.MolotovCocktails))
                                             {
-                                                w7 = Player.Character.Weapons.MolotovCocktails.Ammo;
+                                                molotovCocktailsAmmo = Player.Character.Weapons.MolotovCocktails.Ammo;
                                             }
                                             if (Exists(Player.Character.Weapons.MP5))
                                             {
-                                                w8 = Player.Character.Weapons.MP5.Ammo;
+                                                mp5Ammo = Player.Character.Weapons.MP5.Ammo;
                                             }
                                             if (Exists(Player.Character.Weapons.RocketLauncher))
                                             {
-                                                w9 = Player.Character.Weapons.RocketLauncher.Ammo;
+                                                rocketLauncherAmmo = Player.Character.Weapons.RocketLauncher.Ammo;
                                             }
                                             if (Exists(Player.Character.Weapons.SniperRifle_M40A1))
                                             {
-                                                w10 = Player.Character.Weapons.SniperRifle_M40A1.Ammo;
+                                                m40a1Ammo = Player.Character.Weapons.SniperRifle_M40A1.Ammo;
                                             }
                                             if (Exists(Player.Character.Weapons.Uzi))
                                             {
-                                                w11 = Player.Character.Weapons.Uzi.Ammo;
+                                                uziAmmo = Player.Character.Weapons.Uzi.Ammo;
                                             }
                                             Player.Character.Weapons.AnyAssaultRifle.Remove();
                                             Player.Character.Weapons.AnyHeavyWeapon.Remove();
@@ -136,61 +136,61 @@ namespace TrunkCS
                                 }
                                 if (Game.isGameKeyPressed(GameKey.Execute) && Exists(Player.Character.Skin.Component.Bags))
                                 {
-                                    if (w1 > 0)
+                                    if (ak47Ammo > 0)
                                     {
-                                        Player.Character.Weapons.AssaultRifle_AK47.Ammo = w1;
+                                        Player.Character.Weapons.AssaultRifle_AK47.Ammo = ak47Ammo;
                                     }
-                                    if (w2 > 0)
+                                    if (m4Ammo > 0)
                                     {
-                                        Player.Character.Weapons.AssaultRifle_M4.Ammo = w2;
+                                        Player.Character.Weapons.AssaultRifle_M4.Ammo = m4Ammo;
                                     }
-                                    if (w3 > 0)
+                                    if (barettaShotgunAmmo > 0)
                                     {
-                                        Player.Character.Weapons.BarettaShotgun.Ammo = w3;
+                                        Player.Character.Weapons.BarettaShotgun.Ammo = barettaShotgunAmmo;
                                     }
-                                    if (w4 > 0)
+                                    if (basicShotgunAmmo > 0)
                                     {
-                                        Player.Character.Weapons.BasicShotgun.Ammo = w4;
+                                        Player.Character.Weapons.BasicShotgun.Ammo = basicShotgunAmmo;
                                     }
-                                    if (w5 > 0)
+                                    if (basicSniperRifleAmmo > 0)
                                     {
-                                        Player.Character.Weapons.BasicSniperRifle.Ammo = w5;
+                                        Player.Character.Weapons.BasicSniperRifle.Ammo = basicSniperRifleAmmo;
                                     }
-                                    if (w6 > 0)
+                                    if (grenadesAmmo > 0)
                                     {
-                                        Player.Character.Weapons.Grenades.Ammo = w6;
+                                        Player.Character.Weapons.Grenades.Ammo = grenadesAmmo;
                                     }
-                                    if (w7 > 0)
+                                    if (molotovCocktailsAmmo > 0)
                                     {
-                                        Player.Character.Weapons.MolotovCocktails.Ammo = w7;
+                                        Player.Character.Weapons.MolotovCocktails.Ammo = molotovCocktailsAmmo;
                                     }
-                                    if (w8 > 0)
+                                    if (mp5Ammo > 0)
                                     {
-                                        Player.Character.Weapons.MP5.Ammo = w8;
+                                        Player.Character.Weapons.MP5.Ammo = mp5Ammo;
                                     }
-                                    if (w9 > 0)
+                                    if (rocketLauncherAmmo > 0)
                                     {
-                                        Player.Character.Weapons.RocketLauncher.Ammo = w9;
+                                        Player.Character.Weapons.RocketLauncher.Ammo = rocketLauncherAmmo;
                                     }
-                                    if (w10 > 0)
+                                    if (m40a1Ammo > 0)
                                     {
-                                        Player.Character.Weapons.SniperRifle_M40A1.Ammo = w10;
+                                        Player.Character.Weapons.SniperRifle_M40A1.Ammo = m40a1Ammo;
                                     }
-                                    if (w11 > 0)
+                                    if (uziAmmo > 0)
                                     {
-                                        Player.Character.Weapons.Uzi.Ammo = w11;
+                                        Player.Character.Weapons.Uzi.Ammo = uziAmmo;
                                     }
-                                    w1 = 0;
-                                    w2 = 0;
-                                    w3 = 0;
-                                    w4 = 0;
-                                    w5 = 0;
-                                    w6 = 0;
-                                    w7 = 0;
-                                    w8 = 0;
-                                    w9 = 0;
-                                    w10 = 0;
-                                    w11 = 0;
+                                    ak47Ammo = 0;
+                                    m4Ammo = 0;
+                                    barettaShotgunAmmo = 0;
+                                    basicShotgunAmmo = 0;
+                                    basicSniperRifleAmmo = 0;
+                                    grenadesAmmo = 0;
+                                    molotovCocktailsAmmo = 0;
+                                    mp5Ammo = 0;
+                                    rocketLauncherAmmo = 0;
+                                    m40a1Ammo = 0;
+                                    uziAmmo = 0;
                                     if (Exists(trunkBlip))
                                     {
                                         trunkBlip.Delete();
@@ -217,19 +217,19 @@ namespace TrunkCS
                     }
                     if (trunkVehicle.Exists() == false || trunkVehicle.isOnFire == true || trunkVehicle.isDriveable == false)
                     {
-                        if (w1 > 0 || w2 > 0 || w3 > 0 || w4 > 0 || w5 > 0 || w6 > 0 || w7 > 0 || w8 > 0 || w9 > 0 || w10 > 0 || w11 > 0)
+                        if (ak47Ammo > 0 || m4Ammo > 0 || barettaShotgunAmmo > 0 || basicShotgunAmmo > 0 || basicSniperRifleAmmo > 0 || grenadesAmmo > 0 || molotovCocktailsAmmo > 0 || mp5Ammo > 0 || rocketLauncherAmmo > 0 || m40a1Ammo > 0 || uziAmmo > 0)
                         {
-                            w1 = 0;
-                            w2 = 0;
-                            w3 = 0;
-                            w4 = 0;
-                            w5 = 0;
-                            w6 = 0;
-                            w7 = 0;
-                            w8 = 0;
-                            w9 = 0;
-                            w10 = 0;
-                            w11 = 0;
+                            ak47Ammo = 0;
+                            m4Ammo = 0;
+                            barettaShotgunAmmo = 0;
+                            basicShotgunAmmo = 0;
+                            basicSniperRifleAmmo = 0;
+                            grenadesAmmo = 0;
+                            molotovCocktailsAmmo = 0;
+                            mp5Ammo = 0;
+                            rocketLauncherAmmo = 0;
+                            m40a1Ammo = 0;
+                            uziAmmo = 0;
                             trunkBlip.Delete();
                         }
                     }
